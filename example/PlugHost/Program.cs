@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using EXEPlugClass;
+using IDEPlugClass;
 using uSharedNET;
 
 namespace PlugHost
@@ -41,6 +42,7 @@ namespace PlugHost
         [STAThread]
         public static void Main(string[] args)
         {
+            var IDE = new TIDEClass();
             switch (args[0])
             {
                 case "run":
@@ -50,6 +52,30 @@ namespace PlugHost
                     var executed = new TClass1().RunTimeExecute(0, args[1], "", LowJump(Progress), ref Return, ref NewVariables);
                     GC.KeepAlive(Progress);
                     Console.WriteLine($"RunTimeExecute={executed} Return={Return} NewVariables={NewVariables}");
+                    break;
+                case "text":
+                    string Text = null;
+                    var length = IDE.DesignTimeText(args[1], ref Text);
+                    Console.WriteLine($"DesignTimeText={length} Text={Text}");
+                    break;
+                case "edit":
+                    string NewState = null;
+                    var edited = IDE.DesignTimeEdit(0, args[1], ref NewState, true);
+                    Console.WriteLine($"DesignTimeEdit={edited}");
+                    if (edited != -1)
+                    {
+                        IDE.DesignTimeEdit(0, args[1], ref NewState, false);
+                        Console.WriteLine($"NewState={NewState}");
+                    }
+                    break;
+                case "build":
+                    var Fetch = false;
+                    IDE.ModuleFolder = AppDomain.CurrentDomain.BaseDirectory;
+                    var built = IDE.CompileTimeBuild(0, args[1], args[2], args.Length < 4 || args[3] != "false", ref Fetch);
+                    Console.WriteLine($"CompileTimeBuild={built} Fetch={Fetch}");
+                    break;
+                case "about":
+                    IDE.AboutPlugIn(0);
                     break;
             }
         }
