@@ -12,6 +12,7 @@ public class IDEPlugInTests
     [Theory]
     [InlineData("TRUE,Res", ": Do something (get result into variable Res)")]
     [InlineData("FALSE,", ": Do something else")]
+    [InlineData("", ": Do something else")]
     public void DesignTimeTextDescribesTheState(string State, string expected)
     {
         string Text = null;

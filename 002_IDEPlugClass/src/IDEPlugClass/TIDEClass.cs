@@ -37,8 +37,9 @@ namespace IDEPlugClass
 
       var SL = new TStringList();
       // State is comma text of two items: "TRUE" or "FALSE", then the result variable name. Both
-      // indexes below need at least two items.
-      SL.CommaText = State;
+      // indexes below need at least two items. An empty state, as for a plug-in never edited,
+      // becomes "FALSE" with an empty variable, as in DesignTimeEdit.
+      SL.CommaText = String.IsNullOrEmpty(State) ? "FALSE," : State;
       var IsTrue = (SL.get_Strings(0) == "TRUE");
 
       // Fetch is set only for the second option; "TRUE" (the first option) clears it.
@@ -53,10 +54,11 @@ namespace IDEPlugClass
         {
           // Paths are joined with no separator, so ModuleFolder and BuildPath must end in a
           // backslash. For example, "C:\Mod\" gives "C:\Mod\2copy\example.txt". The false argument
-          // lets an existing target be overwritten.
-          Windows.CopyFile(String.Concat(ModuleFolder, "2copy\\example.txt"), String.Concat(BuildPath, "example.txt"), false);
+          // lets an existing target be overwritten. A failed copy of the plug-in's own files makes
+          // the result false; the NetBridge files belong to the host's loader and do not decide it.
+          result = Windows.CopyFile(String.Concat(ModuleFolder, "2copy\\example.txt"), String.Concat(BuildPath, "example.txt"), false);
         }
-        Windows.CopyFile(String.Concat(ModuleFolder, "mEXEPlug.dll"), String.Concat(BuildPath, "mEXEPlug.dll"), false);
+        result = Windows.CopyFile(String.Concat(ModuleFolder, "mEXEPlug.dll"), String.Concat(BuildPath, "mEXEPlug.dll"), false) && result;
         Windows.CopyFile(String.Concat(ModuleFolder, "IDEPlug.dproj_NetBridge.dll"), String.Concat(BuildPath, "IDEPlug.dproj_NetBridge.dll"), false);
         Windows.CopyFile(String.Concat(ModuleFolder, "IDEPlug.dproj_NetBridge.ini"), String.Concat(BuildPath, "IDEPlug.dproj_NetBridge.ini"), false);
       }
@@ -128,7 +130,8 @@ namespace IDEPlugClass
     {
       var SL = new TStringList();
 
-      SL.CommaText = State;
+      // An empty state is read as "FALSE" with an empty variable, as in DesignTimeEdit.
+      SL.CommaText = String.IsNullOrEmpty(State) ? "FALSE," : State;
       // For example, "TRUE,Res" gives ": Do something (get result into variable Res)", and 45 is
       // returned.
       strNewState = ": ";
