@@ -104,10 +104,10 @@ namespace EXEPlugClass
             TObjectHelper.Free(this);
         }
         
-        [return: TAliasType(typeof(__ClassType_TObject))]
-        public __ClassType_TObject ClassType()
+        [return: TAliasType(typeof(TClass))]
+        public TClass ClassType()
         {
-            __ClassType_TObject result;
+            TClass result;
             result = TObjectHelper.ClassType(this);
             return result;
         }
@@ -132,10 +132,10 @@ namespace EXEPlugClass
         }
         
         [TMethodAttribute(4u)]
-        [return: TAliasType(typeof(__ClassType_TObject))]
-        public static __ClassType_TObject ClassParent(__ClassType_TClass1 Self)
+        [return: TAliasType(typeof(TClass))]
+        public static TClass ClassParent(__ClassType_TClass1 Self)
         {
-            __ClassType_TObject result;
+            TClass result;
             result = TObjectHelper.ClassParent(Self);
             return result;
         }
@@ -149,7 +149,7 @@ namespace EXEPlugClass
         }
         
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(__ClassType_TClass1 Self, __ClassType_TObject AClass)
+        public static bool InheritsFrom(__ClassType_TClass1 Self, TClass AClass)
         {
             bool result;
             result = TObjectHelper.InheritsFrom(Self, AClass);
@@ -198,7 +198,7 @@ namespace EXEPlugClass
         /// </summary>
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class __ClassType_TClass1 : __ClassType_TObject
+        public class __ClassType_TClass1 : TClass
         {
             public static TClass1.__ClassType_TClass1 EXEPlugClass_TClass1_ClassType;
             public __ClassType_TClass1() : base()

@@ -16,7 +16,7 @@ namespace IDEPlugClass
     TUnitName("IDEPlugClass"),
     ClassInterface(ClassInterfaceType.AutoDual)
   ]
-  public class TIDEClass : MarshalByRefObject, IComponentClass
+  public class TIDEClass : MarshalByRefObject, TPersistent
   {
     internal string    strNewState;
     internal string    FModuleFolder;
@@ -177,7 +177,7 @@ namespace IDEPlugClass
       }
     }
 
-    void IComponentClass.AssignTo(MarshalByRefObject Dest)
+    void TPersistent.AssignTo(MarshalByRefObject Dest)
     {
       this.AssignTo(Dest);
     }
@@ -187,7 +187,7 @@ namespace IDEPlugClass
       TPersistentHelper.AssignTo(this, Dest);
     }
 
-    void IComponentClass.DefineProperties(TFiler Filer)
+    void TPersistent.DefineProperties(TFiler Filer)
     {
       this.DefineProperties(Filer);
     }
@@ -197,7 +197,7 @@ namespace IDEPlugClass
       TPersistentHelper.DefineProperties(this, Filer);
     }
 
-    MarshalByRefObject IComponentClass.GetOwner()
+    MarshalByRefObject TPersistent.GetOwner()
     {
       return this.GetOwner();
     }
