@@ -115,7 +115,7 @@ namespace EXEPlugClass
         /// <summary>
         /// Class-level methods take the class reference as Self instead of an instance.
         /// </summary>
-        [TMethodAttribute(4u)]
+        [TMethod(4)]
         public static string ClassName(__ClassType_TClass1 Self)
         {
             string result;
@@ -123,7 +123,7 @@ namespace EXEPlugClass
             return result;
         }
         
-        [TMethodAttribute(4u)]
+        [TMethod(4)]
         public static bool ClassNameIs(__ClassType_TClass1 Self, [In] string Name)
         {
             bool result;
@@ -131,7 +131,7 @@ namespace EXEPlugClass
             return result;
         }
         
-        [TMethodAttribute(4u)]
+        [TMethod(4)]
         [return: TAliasType(typeof(TClass))]
         public static TClass ClassParent(__ClassType_TClass1 Self)
         {
@@ -140,7 +140,7 @@ namespace EXEPlugClass
             return result;
         }
         
-        [TMethodAttribute(4u)]
+        [TMethod(4)]
         public static Type ClassInfo(__ClassType_TClass1 Self)
         {
             Type result;
@@ -148,7 +148,7 @@ namespace EXEPlugClass
             return result;
         }
         
-        [TMethodAttribute(4u)]
+        [TMethod(4)]
         public static bool InheritsFrom(__ClassType_TClass1 Self, TClass AClass)
         {
             bool result;
@@ -156,7 +156,7 @@ namespace EXEPlugClass
             return result;
         }
         
-        [TMethodAttribute(4u)]
+        [TMethod(4)]
         public static MemberInfo MethodAddress(__ClassType_TClass1 Self, [In] string AName)
         {
             MemberInfo result;
@@ -164,7 +164,7 @@ namespace EXEPlugClass
             return result;
         }
         
-        [TMethodAttribute(4u)]
+        [TMethod(4)]
         public static string MethodName(__ClassType_TClass1 Self, MemberInfo ACode)
         {
             string result;
