@@ -31,13 +31,12 @@ namespace EXEPlugClass
         /// </summary>
         public int RunTimeExecute(uint Window, [In] string Variables, [In] string State, int PlugProgressIndicator, ref int Return, ref string NewVariables)
         {
-            int result = 0;
             Return = 13;
             NewVariables = "BLA BLA + " + Variables;
             // PlugProgressIndicator carries the host's callback address as an int. A zero value
             // makes GetDelegateForFunctionPointer throw. Return and NewVariables are already set
             // by then.
-            TPlugProgressIndicator pI = Marshal.GetDelegateForFunctionPointer((IntPtr)PlugProgressIndicator, typeof(TPlugProgressIndicator)) as TPlugProgressIndicator;
+            TPlugProgressIndicator pI = Marshal.GetDelegateForFunctionPointer<TPlugProgressIndicator>((IntPtr)PlugProgressIndicator);
             // Reports 0, 50 and then 100 with one-second pauses, so the call blocks the caller for
             // about two seconds.
             pI(0, "Initialize");
@@ -45,7 +44,7 @@ namespace EXEPlugClass
             pI(50, "Half");
             SysUtils.Sleep(1000);
             pI(100, "Finalize");
-            return result;
+            return 0;
         }
 
         /// <summary>
@@ -107,9 +106,7 @@ namespace EXEPlugClass
         [return: TAliasType(typeof(TClass))]
         public TClass ClassType()
         {
-            TClass result;
-            result = TObjectHelper.ClassType(this);
-            return result;
+            return TObjectHelper.ClassType(this);
         }
         
         /// <summary>
@@ -118,65 +115,49 @@ namespace EXEPlugClass
         [TMethod(4)]
         public static string ClassName(__ClassType_TClass1 Self)
         {
-            string result;
-            result = TObjectHelper.ClassName(Self);
-            return result;
+            return TObjectHelper.ClassName(Self);
         }
         
         [TMethod(4)]
         public static bool ClassNameIs(__ClassType_TClass1 Self, [In] string Name)
         {
-            bool result;
-            result = TObjectHelper.ClassNameIs(Self, Name);
-            return result;
+            return TObjectHelper.ClassNameIs(Self, Name);
         }
         
         [TMethod(4)]
         [return: TAliasType(typeof(TClass))]
         public static TClass ClassParent(__ClassType_TClass1 Self)
         {
-            TClass result;
-            result = TObjectHelper.ClassParent(Self);
-            return result;
+            return TObjectHelper.ClassParent(Self);
         }
         
         [TMethod(4)]
         public static Type ClassInfo(__ClassType_TClass1 Self)
         {
-            Type result;
-            result = TObjectHelper.ClassInfo(Self);
-            return result;
+            return TObjectHelper.ClassInfo(Self);
         }
         
         [TMethod(4)]
         public static bool InheritsFrom(__ClassType_TClass1 Self, TClass AClass)
         {
-            bool result;
-            result = TObjectHelper.InheritsFrom(Self, AClass);
-            return result;
+            return TObjectHelper.InheritsFrom(Self, AClass);
         }
         
         [TMethod(4)]
         public static MemberInfo MethodAddress(__ClassType_TClass1 Self, [In] string AName)
         {
-            MemberInfo result;
-            result = TObjectHelper.MethodAddress(Self, AName);
-            return result;
+            return TObjectHelper.MethodAddress(Self, AName);
         }
         
         [TMethod(4)]
         public static string MethodName(__ClassType_TClass1 Self, MemberInfo ACode)
         {
-            string result;
-            result = TObjectHelper.MethodName(Self, ACode);
-            return result;
+            return TObjectHelper.MethodName(Self, ACode);
         }
         
         public object FieldAddress([In] string AName)
         {
-            object result;
-            result = TObjectHelper.FieldAddress(this, AName);
-            return result;
+            return TObjectHelper.FieldAddress(this, AName);
         }
         
         public void Dispatch(ref object Message)
@@ -216,8 +197,7 @@ namespace EXEPlugClass
 
             public new virtual object Create()
             {
-                object result = new TClass1();
-                return result;
+                return new TClass1();
             }
         }
 

@@ -107,7 +107,7 @@ namespace IDEPlugClass
           strNewState = SL.CommaText;
           // The new state stays in strNewState and is handed out through NewState only on a later
           // call with DisplayDialog false. This call returns its length.
-          result = (strNewState == null) ? 0 : strNewState.Length;
+          result = strNewState.Length;
         }
         else
         {
@@ -150,7 +150,7 @@ namespace IDEPlugClass
       }
       SL.Free();
 
-      var result = (strNewState == null) ? 0 : strNewState.Length;
+      var result = strNewState.Length;
 
       Text = strNewState;
 
@@ -159,7 +159,7 @@ namespace IDEPlugClass
 
     public void AboutPlugIn(UInt32 Window)
     {
-      Windows.MessageBox(new IntPtr(Window), "InstallAware Template Delphi Plug-In", "About Plug-In", (UInt32)(Windows.MB_OK | Windows.MB_ICONINFORMATION));
+      Windows.MessageBox(new IntPtr(Window), "InstallAware Template Delphi Plug-In", "About Plug-In", Windows.MB_OK | Windows.MB_ICONINFORMATION);
     }
 
     [
@@ -312,8 +312,7 @@ namespace IDEPlugClass
 
       public virtual Object Create()
       {
-        Object Result = new TIDEClass();
-        return Result;
+        return new TIDEClass();
       }
     }
   }

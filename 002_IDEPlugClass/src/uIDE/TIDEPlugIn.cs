@@ -55,8 +55,7 @@ namespace uIDE
             }
             public override object bcw(Component AOwner)
             {
-                object b = new TIDEPlugIn(AOwner);
-                return b;
+                return new TIDEPlugIn(AOwner);
             }
             /// <summary>
             /// Takes the same parameters and defaults as the CreateNew constructor it calls.
@@ -65,8 +64,7 @@ namespace uIDE
                 , [In, DefaultParameterValue(default(TCustomForm.agy))] TCustomForm.agy b
             )
             {
-                object d = new TIDEPlugIn(AOwner, Dummy, b);
-                return d;
+                return new TIDEPlugIn(AOwner, Dummy, b);
             }
         }
     }

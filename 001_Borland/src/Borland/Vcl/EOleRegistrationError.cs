@@ -63,20 +63,17 @@ namespace Borland.Vcl
             /// </summary>
             public new virtual object Create()
             {
-                object result = new EOleRegistrationError();
-                return result;
+                return new EOleRegistrationError();
             }
             
             public new virtual object Create(string message)
             {
-                object result = new EOleRegistrationError(message);
-                return result;
+                return new EOleRegistrationError(message);
             }
             
             public new virtual object Create(string message, System.Exception innerException)
             {
-                object result = new EOleRegistrationError(message, innerException);
-                return result;
+                return new EOleRegistrationError(message, innerException);
             }
         }
     }
