@@ -16,8 +16,8 @@ public class ClassTests
         Assert.Equal("TClass1", TClass1.ClassName(reference));
         Assert.True(TClass1.ClassNameIs(reference, "tclass1"));
 
-        Assert.Same(TIDEClass.ThisClass.Static, new TIDEClass().ClassType());
-        Assert.True(TIDEClass.InheritsFrom(TIDEClass.ThisClass.Static, TIDEClass.ClassParent(TIDEClass.ThisClass.Static)));
+        Assert.Same(TIDEClass.ThisClass.IDEPlugClass_TIDEClass_ClassType, new TIDEClass().ClassType());
+        Assert.True(TIDEClass.InheritsFrom(TIDEClass.ThisClass.IDEPlugClass_TIDEClass_ClassType, TIDEClass.ClassParent(TIDEClass.ThisClass.IDEPlugClass_TIDEClass_ClassType)));
     }
 
     [Fact]

@@ -296,11 +296,11 @@ namespace IDEPlugClass
     [CLSCompliant(false)]
     public class ThisClass : TClass
     {
-      public static ThisClass Static = null;
+      public static ThisClass IDEPlugClass_TIDEClass_ClassType = null;
       static ThisClass()
       {
-        // Static is set before TIDEClass's class constructor is forced to run.
-        Static = new ThisClass();
+        // The class reference is set before TIDEClass's class constructor is forced to run.
+        IDEPlugClass_TIDEClass_ClassType = new ThisClass();
         RuntimeHelpers.RunClassConstructor(typeof (TIDEClass).TypeHandle);
       }
 
